@@ -1,0 +1,24 @@
+using UnityEngine;
+
+
+public class LevelData : MonoBehaviour {
+	
+	public LevelData() {}
+	
+	///获取关卡的星星数
+	public int GetLavelStar(int index) {
+		int sharedValue = PlayerPrefs.GetInt("star" + index,-1);
+		return sharedValue;
+	}
+	
+	///修改关卡的星星数
+	public void SetLavelStar(int index, int star) {
+		PlayerPrefs.SetInt("star" + index, star);
+	}
+	
+	// Use this for initialization
+	void Start () {}
+	
+	// Update is called once per frame
+	void Update () {}
+}

@@ -92,16 +92,19 @@ public class IcebergBg : MonoBehaviour {
 			iTween.Resume(mStar2);
 			iTween.Resume(mStar1);
 			iTween.Resume(mStar3);
+			StarFlyPlay();
 			break;
 		case 2:
 			mStar4.SetActive(true);
 			mStar5.SetActive(true);
 			iTween.Resume(mStar4);
 			iTween.Resume(mStar5);
+			StarFlyPlay();
 			break;
 		case 1:
 			mStar6.SetActive(true);
 			iTween.Resume(mStar6);
+			StarFlyPlay();
 			break;
 		}
 	}

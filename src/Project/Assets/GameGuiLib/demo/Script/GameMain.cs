@@ -505,6 +505,8 @@ public class GameMain : MonoBehaviour {
 								mBoxObiectList [(int)mStartCell.y, (int)mStartCell.x] = mBoxObiectList [(int)mStartCell.y - 1, (int)mStartCell.x];
 								mBoxObiectList [(int)mStartCell.y, (int)mStartCell.x] = null;
 							}
+						} else {
+							BoxMoveToCell ((GameObject)mBoxObiectList [(int)mStartCell.y, (int)mStartCell.x], (int)mStartCell.x, (int)mStartCell.y, (5 - fMoveLength) / 5 * 0.5f, "MovingToPointOk");
 						}
 					}
 				}

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-///one test a job of ../shared/JOBS.md, behind the licence check
+///one test for each thing the game does, behind the licence check
 public class JobTests : GameTest {
 	static float CameraX { get { return Camera.main.transform.position.x; } }
 

@@ -86,12 +86,12 @@ namespace UnityEngine {
 		}
 
 		static void Collect(GameObject go, List<GameObject> list) {
-			if (!go.activeSelf || go.destroyed) return;
+			if (!go.activeSelf) return;
 			list.Add(go);
 			foreach (Transform child in go.transform.children.ToArray()) Collect(child.gameObject, list);
 		}
 
-		static bool Alive(MonoBehaviour s) { return !s.destroyed && !s.gameObject.destroyed && s.gameObject.activeInHierarchy; }
+		static bool Alive(MonoBehaviour s) { return s.gameObject.activeInHierarchy; }
 
 		///calls OnEnable on the scripts of an object that is now active, and of its active children
 		internal static void Enable(GameObject go) {

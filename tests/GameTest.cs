@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -40,7 +41,10 @@ public abstract class GameTest {
 
 	protected static string Text(string name) { return Find(name).GetComponent<tk2dTextMesh>().shownText; }
 
-	protected static int Count(string name) { return Player.Objects().Count(o => o.name == name); }
+	///the active objects of that name
+	protected static List<GameObject> All(string name) { return Player.Objects().Where(o => o.name == name).ToList(); }
+
+	protected static int Count(string name) { return All(name).Count; }
 
 	protected static int Pref(string key) { return PlayerPrefs.GetInt(key, -1); }
 }

@@ -62,7 +62,7 @@ public class JobTests : GameTest {
 	public void LevelStartLaysOutTheBoardHelpAndAds() {
 		Play(25);
 		byte[] data = Resources.Load<TextAsset>("Levels/c2l1").bytes;
-		var roles = Player.Objects().Where(o => o.name == "role").ToList();
+		var roles = All("role");
 		Assert.Equal((data.Length - 2) / 3, roles.Count);
 		for (int i = 0; data[i] != 77; i += 3) {
 			GameObject role = roles.Single(r => r.transform.parent.position.x == -15 + 5 * data[i] && r.transform.parent.position.y == -16 + 5 * data[i + 1]);
@@ -85,7 +85,7 @@ public class JobTests : GameTest {
 		Play(2, Drag(0, 2, 1, 0));
 		Assert.Equal("1", Text("nowStep"));
 		Assert.Equal(0, Count("roleBox(Clone)"));
-		Assert.Equal(6, Player.Objects().Count(o => o.name == "boxBomb(Clone)"));
+		Assert.Equal(6, Count("boxBomb(Clone)"));
 		Assert.Contains("play: box_die", Out.ToString());
 	}
 
@@ -145,7 +145,7 @@ public class JobTests : GameTest {
 		Host.Load("HomePage");
 		Transform title = Find("title").transform;
 		Vector3 start = title.position;
-		var first = Player.Objects().Where(o => o.name == "roleBubbles(Clone)").ToList();
+		var first = All("roleBubbles(Clone)");
 		Run("wait 0.5");
 		Assert.NotEqual(start, title.position);
 		Assert.NotEqual(0, first[0].transform.eulerAngles.z);
@@ -166,7 +166,7 @@ public class JobTests : GameTest {
 		Assert.Equal("star_3", Sprite("level1"));
 		Assert.Equal("star_0", Sprite("level2"));
 		Run("tap btStart");
-		Assert.Equal(40, Camera.main.transform.position.x);
+		Assert.Equal(40, CameraX);
 		Assert.Equal(2, Pref("LavelIndex"));
 	}
 }

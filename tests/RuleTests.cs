@@ -42,7 +42,7 @@ public class RuleTests : GameTest {
 	public void DragsAgainstTheBoardsEdgePutTheBoxBack() {
 		Play(1, Drag(0, 0, -1, 0), Drag(0, 0, 0, -1));
 		Assert.Equal("0", Text("nowStep"));
-		Assert.Equal(-15, Player.Objects().Where(o => o.name == "roleBox(Clone)").Min(o => o.transform.position.x));
+		Assert.Equal(-15, All("roleBox(Clone)").Min(o => o.transform.position.x));
 		Run(Drag(3, 0, -1, 0));
 		Assert.NotNull(Find("win"));
 	}
@@ -55,7 +55,7 @@ public class RuleTests : GameTest {
 			Player.Frame();
 			byte[] data = Resources.Load<TextAsset>("Levels/c" + ((level - 1) / 24 + 1) + "l" + ((level - 1) % 24 + 1)).bytes;
 			Assert.Equal(77, data[data.Length - 2]);
-			var cells = new HashSet<(float, float)>(Player.Objects().Where(o => o.name == "roleBox(Clone)").Select(o => (o.transform.position.x, o.transform.position.y)));
+			var cells = new HashSet<(float, float)>(All("roleBox(Clone)").Select(o => (o.transform.position.x, o.transform.position.y)));
 			Assert.Equal((data.Length - 2) / 3, cells.Count);
 			Assert.All(cells, c => Assert.True(c.Item2 == -16 || cells.Contains((c.Item1, c.Item2 - 5))));
 			Assert.Equal("" + data[data.Length - 1], Text("bestStep"));

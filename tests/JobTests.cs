@@ -87,6 +87,31 @@ public class JobTests : GameTest {
 		Assert.Equal(0, Count("roleBox(Clone)"));
 		Assert.Equal(6, Count("boxBomb(Clone)"));
 		Assert.Contains("play: box_die", Out.ToString());
+		// a tap on one box, then a drag of another
+		Play(1, "drag -15 -16 -15 -16", Drag(3, 0, -1, 0));
+		Assert.NotNull(Find("win"));
+	}
+
+	[Fact]
+	public void BoxDraggedDownIntoTheGapOfAVanishedLineStaysOnTheBoard() {
+		Play(3);
+		Flick(2, 0, -1, 0);
+		while (Count("boxBomb(Clone)") == 0) Player.Frame();
+		Player.Frame();
+		Flick(3, 1, 0, -1);
+		Run("wait 3");
+		Assert.Equal(0, Count("roleBox(Clone)"));
+		Assert.NotNull(Find("win"));
+	}
+
+	///a quick drag of a cell's box one cell over, within a frame or two
+	static void Flick(int col, int row, int dx, int dy) {
+		float x = -15 + col * 5, y = -16 + row * 5;
+		FingerGestures.Down(new Vector2(x, y));
+		FingerGestures.Move(new Vector2(x + dx, y + dy));
+		Player.Frame();
+		FingerGestures.Move(new Vector2(x + 5 * dx, y + 5 * dy));
+		FingerGestures.Up(new Vector2(x + 5 * dx, y + 5 * dy));
 	}
 
 	[Fact]

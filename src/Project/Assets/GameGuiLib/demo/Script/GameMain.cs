@@ -367,7 +367,7 @@ public class GameMain : MonoBehaviour {
 		if (Time.time - fStartTime > 0.1f) {
 			Vector2 cell = new Vector2 ((point.x - (-17.5f)) / 5, (point.y - (-18.5f)) / 5);
 			Debug.Log ("点击了格子:" + (int)cell.x + "--" + (int)cell.y + "状态改变(1)！" + mGameStatus);
-			if (iListX > cell.x && cell.x > 0 && cell.y > 0 && iListY > cell.y && mRoleList [(int)cell.y, (int)cell.x] != -1 && mGameStatus == GameStatus.WAIT) {
+			if (iListX > cell.x && cell.x > 0 && cell.y > 0 && iListY > cell.y && mRoleList [(int)cell.y, (int)cell.x] != -1 && (mGameStatus == GameStatus.WAIT || mGameStatus == GameStatus.MOVING)) {
 				mStartPoint = point;
 				mStartCell = cell;
 				mGameStatus = GameStatus.MOVING;
@@ -500,9 +500,9 @@ public class GameMain : MonoBehaviour {
 								mBoxObiectList [(int)mStartCell.y, (int)mStartCell.x] = mBoxObiectList [(int)mStartCell.y - 1, (int)mStartCell.x];
 								mBoxObiectList [(int)mStartCell.y - 1, (int)mStartCell.x] = objTemp;
 							} else {
-								mRoleList [(int)mStartCell.y, (int)mStartCell.x] = mRoleList [(int)mStartCell.y - 1, (int)mStartCell.x];
+								mRoleList [(int)mStartCell.y - 1, (int)mStartCell.x] = mRoleList [(int)mStartCell.y, (int)mStartCell.x];
 								mRoleList [(int)mStartCell.y, (int)mStartCell.x] = -1;
-								mBoxObiectList [(int)mStartCell.y, (int)mStartCell.x] = mBoxObiectList [(int)mStartCell.y - 1, (int)mStartCell.x];
+								mBoxObiectList [(int)mStartCell.y - 1, (int)mStartCell.x] = mBoxObiectList [(int)mStartCell.y, (int)mStartCell.x];
 								mBoxObiectList [(int)mStartCell.y, (int)mStartCell.x] = null;
 							}
 						} else {

@@ -88,7 +88,7 @@ public class JobTests : GameTest {
 		Assert.Equal(6, Count("boxBomb(Clone)"));
 		Assert.Contains("play: box_die", Out.ToString());
 		// a tap on one box, then a drag of another
-		Play(1, "drag -15 -16 -15 -16", Drag(3, 0, -1, 0));
+		Play(1, Drag(0, 0, 0, 0), Drag(3, 0, -1, 0));
 		Assert.NotNull(Find("win"));
 	}
 

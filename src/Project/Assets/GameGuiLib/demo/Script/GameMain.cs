@@ -32,7 +32,7 @@ public class GameMain : MonoBehaviour {
 	private int mCheckGameOver;
 	public int iStep = 0;
 	public UnityEngine.Object mRoleBox;
-	private UnityEngine.Object[,] mBoxObiectList = new UnityEngine.Object[iListY,iListX];
+	private UnityEngine.Object[,] mBoxObjectList = new UnityEngine.Object[iListY,iListX];
 	private int[,] mRoleList = new int[iListY, iListX];
 	private GameStatus mGameStatus = GameStatus.WAIT;
 	private int iBestStep = 0;
@@ -182,9 +182,9 @@ public class GameMain : MonoBehaviour {
 						if(fallNum> 0) {
 							mRoleList[rowNum-fallNum, colNum] = mRoleList[rowNum, colNum];
 							mRoleList[rowNum, colNum] = -1;
-							mBoxObiectList[rowNum-fallNum, colNum] = mBoxObiectList[rowNum, colNum];
-							mBoxObiectList[rowNum, colNum] = null;
-							BoxMoveToCell ((GameObject)mBoxObiectList [rowNum - fallNum, colNum], colNum, rowNum - fallNum, 0.3f*fallNum);
+							mBoxObjectList[rowNum-fallNum, colNum] = mBoxObjectList[rowNum, colNum];
+							mBoxObjectList[rowNum, colNum] = null;
+							BoxMoveToCell ((GameObject)mBoxObjectList [rowNum - fallNum, colNum], colNum, rowNum - fallNum, 0.3f*fallNum);
 						}
 					}
 				}
@@ -204,7 +204,7 @@ public class GameMain : MonoBehaviour {
 			int willDieBoxCount = 0;
 			for(int rowNum=0;rowNum<iListY;rowNum++) {
 				for(int colNum=0;colNum<iListX;colNum++) {
-					if(mRoleList[rowNum, colNum] != -1 && ChckBoxBeDie(colNum, rowNum)) {
+					if(mRoleList[rowNum, colNum] != -1 && CheckBoxBeDie(colNum, rowNum)) {
 						willDie[rowNum, colNum] = 1;
 						willDieBoxCount++;
 					}
@@ -215,10 +215,10 @@ public class GameMain : MonoBehaviour {
 				for(int colNum=0;colNum<iListX;colNum++) {
 					if(willDie[rowNum, colNum] == 1) {
 						mRoleList[rowNum, colNum] = -1;
-						GameObject box = (GameObject)mBoxObiectList[rowNum, colNum];
+						GameObject box = (GameObject)mBoxObjectList[rowNum, colNum];
 						Vector3 pos =box.transform.position;
 						Instantiate(mBoxBomb, pos, Quaternion.identity);
-						Destroy ((GameObject)mBoxObiectList [rowNum, colNum]);
+						Destroy ((GameObject)mBoxObjectList [rowNum, colNum]);
 					}
 				}
 			}
@@ -294,7 +294,7 @@ public class GameMain : MonoBehaviour {
 		return 3;
 	}
 
-	private bool ChckBoxBeDie(int x, int y) {
+	private bool CheckBoxBeDie(int x, int y) {
 
 		//上
 		if(y+2 < iListY && mRoleList[y, x] == mRoleList[y+1, x]
@@ -344,8 +344,8 @@ public class GameMain : MonoBehaviour {
 	void OnDestroy() {
 		for(int rowNum=0;rowNum<iListY;rowNum++) {
 			for(int colNum=0;colNum<iListX;colNum++) {
-				if(null != mBoxObiectList[rowNum, colNum]) {
-					Destroy(mBoxObiectList[rowNum, colNum]);
+				if(null != mBoxObjectList[rowNum, colNum]) {
+					Destroy(mBoxObjectList[rowNum, colNum]);
 				}
 			}
 		}
@@ -399,25 +399,25 @@ public class GameMain : MonoBehaviour {
 							mNowStepText.GetComponent<tk2dTextMesh> ().text = "" + iStep;
 							mNowStepText.GetComponent<tk2dTextMesh> ().Commit ();
 
-							BoxMoveToCell ((GameObject)mBoxObiectList [(int)mStartCell.y, (int)mStartCell.x], (int)mStartCell.x + 1, (int)mStartCell.y, (5 - fMoveLength) / 5 * 0.5f, "MovingToPointOk");
-							if ((int)mStartCell.x + 1 < iListX && mBoxObiectList [(int)mStartCell.y, (int)mStartCell.x + 1] != null) {
-								BoxMoveToCell ((GameObject)mBoxObiectList [(int)mStartCell.y, (int)mStartCell.x + 1], (int)mStartCell.x, (int)mStartCell.y, (5 - fMoveLength) / 5 * 0.5f, "MovingToPointOk");
+							BoxMoveToCell ((GameObject)mBoxObjectList [(int)mStartCell.y, (int)mStartCell.x], (int)mStartCell.x + 1, (int)mStartCell.y, (5 - fMoveLength) / 5 * 0.5f, "MovingToPointOk");
+							if ((int)mStartCell.x + 1 < iListX && mBoxObjectList [(int)mStartCell.y, (int)mStartCell.x + 1] != null) {
+								BoxMoveToCell ((GameObject)mBoxObjectList [(int)mStartCell.y, (int)mStartCell.x + 1], (int)mStartCell.x, (int)mStartCell.y, (5 - fMoveLength) / 5 * 0.5f, "MovingToPointOk");
 							
 
 								int numTemp = mRoleList [(int)mStartCell.y, (int)mStartCell.x];
 								mRoleList [(int)mStartCell.y, (int)mStartCell.x] = mRoleList [(int)mStartCell.y, (int)mStartCell.x + 1];
 								mRoleList [(int)mStartCell.y, (int)mStartCell.x + 1] = numTemp;
-								UnityEngine.Object objTemp = mBoxObiectList [(int)mStartCell.y, (int)mStartCell.x];
-								mBoxObiectList [(int)mStartCell.y, (int)mStartCell.x] = mBoxObiectList [(int)mStartCell.y, (int)mStartCell.x + 1];
-								mBoxObiectList [(int)mStartCell.y, (int)mStartCell.x + 1] = objTemp;
+								UnityEngine.Object objTemp = mBoxObjectList [(int)mStartCell.y, (int)mStartCell.x];
+								mBoxObjectList [(int)mStartCell.y, (int)mStartCell.x] = mBoxObjectList [(int)mStartCell.y, (int)mStartCell.x + 1];
+								mBoxObjectList [(int)mStartCell.y, (int)mStartCell.x + 1] = objTemp;
 							} else {
 								mRoleList [(int)mStartCell.y, (int)mStartCell.x + 1] = mRoleList [(int)mStartCell.y, (int)mStartCell.x];
 								mRoleList [(int)mStartCell.y, (int)mStartCell.x] = -1;
-								mBoxObiectList [(int)mStartCell.y, (int)mStartCell.x + 1] = mBoxObiectList [(int)mStartCell.y, (int)mStartCell.x];
-								mBoxObiectList [(int)mStartCell.y, (int)mStartCell.x] = null;
+								mBoxObjectList [(int)mStartCell.y, (int)mStartCell.x + 1] = mBoxObjectList [(int)mStartCell.y, (int)mStartCell.x];
+								mBoxObjectList [(int)mStartCell.y, (int)mStartCell.x] = null;
 							}
 						} else { // 右边已经放不下了
-							BoxMoveToCell ((GameObject)mBoxObiectList [(int)mStartCell.y, (int)mStartCell.x], (int)mStartCell.x, (int)mStartCell.y, (5 - fMoveLength) / 5 * 0.5f, "MovingToPointOk");
+							BoxMoveToCell ((GameObject)mBoxObjectList [(int)mStartCell.y, (int)mStartCell.x], (int)mStartCell.x, (int)mStartCell.y, (5 - fMoveLength) / 5 * 0.5f, "MovingToPointOk");
 						}
 
 					} else {
@@ -428,24 +428,24 @@ public class GameMain : MonoBehaviour {
 							mNowStepText.GetComponent<tk2dTextMesh> ().text = "" + iStep;
 							mNowStepText.GetComponent<tk2dTextMesh> ().Commit ();
 
-							BoxMoveToCell ((GameObject)mBoxObiectList [(int)mStartCell.y, (int)mStartCell.x], (int)mStartCell.x - 1, (int)mStartCell.y, (5 - fMoveLength) / 5 * 0.5f, "MovingToPointOk");
-							if ((int)mStartCell.x-1 >= 0 && mBoxObiectList [(int)mStartCell.y, (int)mStartCell.x - 1] != null) {	
-								BoxMoveToCell ((GameObject)mBoxObiectList [(int)mStartCell.y, (int)mStartCell.x - 1], (int)mStartCell.x, (int)mStartCell.y, (5 - fMoveLength) / 5 * 0.5f, "MovingToPointOk");
+							BoxMoveToCell ((GameObject)mBoxObjectList [(int)mStartCell.y, (int)mStartCell.x], (int)mStartCell.x - 1, (int)mStartCell.y, (5 - fMoveLength) / 5 * 0.5f, "MovingToPointOk");
+							if ((int)mStartCell.x-1 >= 0 && mBoxObjectList [(int)mStartCell.y, (int)mStartCell.x - 1] != null) {	
+								BoxMoveToCell ((GameObject)mBoxObjectList [(int)mStartCell.y, (int)mStartCell.x - 1], (int)mStartCell.x, (int)mStartCell.y, (5 - fMoveLength) / 5 * 0.5f, "MovingToPointOk");
 
 								int numTemp = mRoleList [(int)mStartCell.y, (int)mStartCell.x];
 								mRoleList [(int)mStartCell.y, (int)mStartCell.x] = mRoleList [(int)mStartCell.y, (int)mStartCell.x - 1];
 								mRoleList [(int)mStartCell.y, (int)mStartCell.x - 1] = numTemp;
-								UnityEngine.Object objTemp = mBoxObiectList [(int)mStartCell.y, (int)mStartCell.x];
-								mBoxObiectList [(int)mStartCell.y, (int)mStartCell.x] = mBoxObiectList [(int)mStartCell.y, (int)mStartCell.x - 1];
-								mBoxObiectList [(int)mStartCell.y, (int)mStartCell.x - 1] = objTemp;
+								UnityEngine.Object objTemp = mBoxObjectList [(int)mStartCell.y, (int)mStartCell.x];
+								mBoxObjectList [(int)mStartCell.y, (int)mStartCell.x] = mBoxObjectList [(int)mStartCell.y, (int)mStartCell.x - 1];
+								mBoxObjectList [(int)mStartCell.y, (int)mStartCell.x - 1] = objTemp;
 							} else {
 								mRoleList [(int)mStartCell.y, (int)mStartCell.x - 1] = mRoleList [(int)mStartCell.y, (int)mStartCell.x];
 								mRoleList [(int)mStartCell.y, (int)mStartCell.x] = -1;
-								mBoxObiectList [(int)mStartCell.y, (int)mStartCell.x - 1] = mBoxObiectList [(int)mStartCell.y, (int)mStartCell.x];
-								mBoxObiectList [(int)mStartCell.y, (int)mStartCell.x] = null;
+								mBoxObjectList [(int)mStartCell.y, (int)mStartCell.x - 1] = mBoxObjectList [(int)mStartCell.y, (int)mStartCell.x];
+								mBoxObjectList [(int)mStartCell.y, (int)mStartCell.x] = null;
 							}
 						} else {
-							BoxMoveToCell ((GameObject)mBoxObiectList [(int)mStartCell.y, (int)mStartCell.x], (int)mStartCell.x, (int)mStartCell.y, (5 - fMoveLength) / 5 * 0.5f, "MovingToPointOk");
+							BoxMoveToCell ((GameObject)mBoxObjectList [(int)mStartCell.y, (int)mStartCell.x], (int)mStartCell.x, (int)mStartCell.y, (5 - fMoveLength) / 5 * 0.5f, "MovingToPointOk");
 						}
 					}
 
@@ -461,24 +461,24 @@ public class GameMain : MonoBehaviour {
 							mNowStepText.GetComponent<tk2dTextMesh> ().text = "" + iStep;
 							mNowStepText.GetComponent<tk2dTextMesh> ().Commit ();
 
-							BoxMoveToCell ((GameObject)mBoxObiectList [(int)mStartCell.y, (int)mStartCell.x], (int)mStartCell.x, (int)mStartCell.y + 1, (5 - fMoveLength) / 5 * 0.5f, "MovingToPointOk");
-							if ((int)mStartCell.y + 1 < iListY && mBoxObiectList [(int)mStartCell.y + 1, (int)mStartCell.x] != null) {	
-								BoxMoveToCell ((GameObject)mBoxObiectList [(int)mStartCell.y + 1, (int)mStartCell.x], (int)mStartCell.x, (int)mStartCell.y, (5 - fMoveLength) / 5 * 0.5f, "MovingToPointOk");
+							BoxMoveToCell ((GameObject)mBoxObjectList [(int)mStartCell.y, (int)mStartCell.x], (int)mStartCell.x, (int)mStartCell.y + 1, (5 - fMoveLength) / 5 * 0.5f, "MovingToPointOk");
+							if ((int)mStartCell.y + 1 < iListY && mBoxObjectList [(int)mStartCell.y + 1, (int)mStartCell.x] != null) {	
+								BoxMoveToCell ((GameObject)mBoxObjectList [(int)mStartCell.y + 1, (int)mStartCell.x], (int)mStartCell.x, (int)mStartCell.y, (5 - fMoveLength) / 5 * 0.5f, "MovingToPointOk");
 
 								int numTemp = mRoleList [(int)mStartCell.y, (int)mStartCell.x];
 								mRoleList [(int)mStartCell.y, (int)mStartCell.x] = mRoleList [(int)mStartCell.y + 1, (int)mStartCell.x];
 								mRoleList [(int)mStartCell.y + 1, (int)mStartCell.x] = numTemp;
-								UnityEngine.Object objTemp = mBoxObiectList [(int)mStartCell.y, (int)mStartCell.x];
-								mBoxObiectList [(int)mStartCell.y, (int)mStartCell.x] = mBoxObiectList [(int)mStartCell.y + 1, (int)mStartCell.x];
-								mBoxObiectList [(int)mStartCell.y + 1, (int)mStartCell.x] = objTemp;
+								UnityEngine.Object objTemp = mBoxObjectList [(int)mStartCell.y, (int)mStartCell.x];
+								mBoxObjectList [(int)mStartCell.y, (int)mStartCell.x] = mBoxObjectList [(int)mStartCell.y + 1, (int)mStartCell.x];
+								mBoxObjectList [(int)mStartCell.y + 1, (int)mStartCell.x] = objTemp;
 							} else {
 								mRoleList [(int)mStartCell.y + 1, (int)mStartCell.x] = mRoleList [(int)mStartCell.y, (int)mStartCell.x];
 								mRoleList [(int)mStartCell.y, (int)mStartCell.x] = -1;
-								mBoxObiectList [(int)mStartCell.y + 1, (int)mStartCell.x] = mBoxObiectList [(int)mStartCell.y, (int)mStartCell.x];
-								mBoxObiectList [(int)mStartCell.y, (int)mStartCell.x] = null;
+								mBoxObjectList [(int)mStartCell.y + 1, (int)mStartCell.x] = mBoxObjectList [(int)mStartCell.y, (int)mStartCell.x];
+								mBoxObjectList [(int)mStartCell.y, (int)mStartCell.x] = null;
 							}
 						} else {
-							BoxMoveToCell ((GameObject)mBoxObiectList [(int)mStartCell.y, (int)mStartCell.x], (int)mStartCell.x, (int)mStartCell.y, (5 - fMoveLength) / 5 * 0.5f, "MovingToPointOk");
+							BoxMoveToCell ((GameObject)mBoxObjectList [(int)mStartCell.y, (int)mStartCell.x], (int)mStartCell.x, (int)mStartCell.y, (5 - fMoveLength) / 5 * 0.5f, "MovingToPointOk");
 						}
 
 					} else {
@@ -489,24 +489,24 @@ public class GameMain : MonoBehaviour {
 							mNowStepText.GetComponent<tk2dTextMesh> ().text = "" + iStep;
 							mNowStepText.GetComponent<tk2dTextMesh> ().Commit ();
 
-							BoxMoveToCell ((GameObject)mBoxObiectList [(int)mStartCell.y, (int)mStartCell.x], (int)mStartCell.x, (int)mStartCell.y - 1, (5 - fMoveLength) / 5 * 0.5f, "MovingToPointOk");
-							if ((int)mStartCell.y - 1 >= 0 && mBoxObiectList [(int)mStartCell.y - 1, (int)mStartCell.x] != null) {	
-								BoxMoveToCell ((GameObject)mBoxObiectList [(int)mStartCell.y - 1, (int)mStartCell.x], (int)mStartCell.x, (int)mStartCell.y, (5 - fMoveLength) / 5 * 0.5f, "MovingToPointOk");
+							BoxMoveToCell ((GameObject)mBoxObjectList [(int)mStartCell.y, (int)mStartCell.x], (int)mStartCell.x, (int)mStartCell.y - 1, (5 - fMoveLength) / 5 * 0.5f, "MovingToPointOk");
+							if ((int)mStartCell.y - 1 >= 0 && mBoxObjectList [(int)mStartCell.y - 1, (int)mStartCell.x] != null) {	
+								BoxMoveToCell ((GameObject)mBoxObjectList [(int)mStartCell.y - 1, (int)mStartCell.x], (int)mStartCell.x, (int)mStartCell.y, (5 - fMoveLength) / 5 * 0.5f, "MovingToPointOk");
 
 								int numTemp = mRoleList [(int)mStartCell.y, (int)mStartCell.x];
 								mRoleList [(int)mStartCell.y, (int)mStartCell.x] = mRoleList [(int)mStartCell.y - 1, (int)mStartCell.x];
 								mRoleList [(int)mStartCell.y - 1, (int)mStartCell.x] = numTemp;
-								UnityEngine.Object objTemp = mBoxObiectList [(int)mStartCell.y, (int)mStartCell.x];
-								mBoxObiectList [(int)mStartCell.y, (int)mStartCell.x] = mBoxObiectList [(int)mStartCell.y - 1, (int)mStartCell.x];
-								mBoxObiectList [(int)mStartCell.y - 1, (int)mStartCell.x] = objTemp;
+								UnityEngine.Object objTemp = mBoxObjectList [(int)mStartCell.y, (int)mStartCell.x];
+								mBoxObjectList [(int)mStartCell.y, (int)mStartCell.x] = mBoxObjectList [(int)mStartCell.y - 1, (int)mStartCell.x];
+								mBoxObjectList [(int)mStartCell.y - 1, (int)mStartCell.x] = objTemp;
 							} else {
 								mRoleList [(int)mStartCell.y - 1, (int)mStartCell.x] = mRoleList [(int)mStartCell.y, (int)mStartCell.x];
 								mRoleList [(int)mStartCell.y, (int)mStartCell.x] = -1;
-								mBoxObiectList [(int)mStartCell.y - 1, (int)mStartCell.x] = mBoxObiectList [(int)mStartCell.y, (int)mStartCell.x];
-								mBoxObiectList [(int)mStartCell.y, (int)mStartCell.x] = null;
+								mBoxObjectList [(int)mStartCell.y - 1, (int)mStartCell.x] = mBoxObjectList [(int)mStartCell.y, (int)mStartCell.x];
+								mBoxObjectList [(int)mStartCell.y, (int)mStartCell.x] = null;
 							}
 						} else {
-							BoxMoveToCell ((GameObject)mBoxObiectList [(int)mStartCell.y, (int)mStartCell.x], (int)mStartCell.x, (int)mStartCell.y, (5 - fMoveLength) / 5 * 0.5f, "MovingToPointOk");
+							BoxMoveToCell ((GameObject)mBoxObjectList [(int)mStartCell.y, (int)mStartCell.x], (int)mStartCell.x, (int)mStartCell.y, (5 - fMoveLength) / 5 * 0.5f, "MovingToPointOk");
 						}
 					}
 				}
@@ -514,7 +514,7 @@ public class GameMain : MonoBehaviour {
 				mGameStatus = GameStatus.MOVING_TO_POINT;
 			} else {
 				ReloadMoving (mBoxMovingStatus);
-				BoxMoveToCell ((GameObject)mBoxObiectList [(int)mStartCell.y, (int)mStartCell.x], (int)mStartCell.x, (int)mStartCell.y, 0.01f);
+				BoxMoveToCell ((GameObject)mBoxObjectList [(int)mStartCell.y, (int)mStartCell.x], (int)mStartCell.x, (int)mStartCell.y, 0.01f);
 			}
 		}
 
@@ -536,9 +536,9 @@ public class GameMain : MonoBehaviour {
 							ReloadMoving (mBoxMovingStatus);
 						}
 						mBoxMovingStatus = BoxMovingStatus.RIGHT;
-						BoxMoveToCell ((GameObject)mBoxObiectList [(int)mStartCell.y, (int)mStartCell.x], (int)mStartCell.x, (int)mStartCell.y, 0.01f, xAdd, 0);
-						if ((int)mStartCell.x + 1 < iListX && mBoxObiectList [(int)mStartCell.y, (int)mStartCell.x + 1] != null) {	
-							BoxMoveToCell ((GameObject)mBoxObiectList [(int)mStartCell.y, (int)mStartCell.x + 1], (int)mStartCell.x + 1, (int)mStartCell.y, 0.01f, -xAdd, 0);
+						BoxMoveToCell ((GameObject)mBoxObjectList [(int)mStartCell.y, (int)mStartCell.x], (int)mStartCell.x, (int)mStartCell.y, 0.01f, xAdd, 0);
+						if ((int)mStartCell.x + 1 < iListX && mBoxObjectList [(int)mStartCell.y, (int)mStartCell.x + 1] != null) {	
+							BoxMoveToCell ((GameObject)mBoxObjectList [(int)mStartCell.y, (int)mStartCell.x + 1], (int)mStartCell.x + 1, (int)mStartCell.y, 0.01f, -xAdd, 0);
 						}
 					} else {
 						Debug.Log ("箱子开始向左移动！");
@@ -546,9 +546,9 @@ public class GameMain : MonoBehaviour {
 							ReloadMoving (mBoxMovingStatus);
 						}
 						mBoxMovingStatus = BoxMovingStatus.LEFT;
-						BoxMoveToCell ((GameObject)mBoxObiectList [(int)mStartCell.y, (int)mStartCell.x], (int)mStartCell.x, (int)mStartCell.y, 0.01f, -xAdd, 0);
-						if ((int)mStartCell.x - 1 >= 0 && mBoxObiectList [(int)mStartCell.y, (int)mStartCell.x - 1] != null) {	
-							BoxMoveToCell ((GameObject)mBoxObiectList [(int)mStartCell.y, (int)mStartCell.x - 1], (int)mStartCell.x - 1, (int)mStartCell.y, 0.01f, xAdd, 0);
+						BoxMoveToCell ((GameObject)mBoxObjectList [(int)mStartCell.y, (int)mStartCell.x], (int)mStartCell.x, (int)mStartCell.y, 0.01f, -xAdd, 0);
+						if ((int)mStartCell.x - 1 >= 0 && mBoxObjectList [(int)mStartCell.y, (int)mStartCell.x - 1] != null) {	
+							BoxMoveToCell ((GameObject)mBoxObjectList [(int)mStartCell.y, (int)mStartCell.x - 1], (int)mStartCell.x - 1, (int)mStartCell.y, 0.01f, xAdd, 0);
 						}
 					}
 
@@ -563,9 +563,9 @@ public class GameMain : MonoBehaviour {
 							ReloadMoving (mBoxMovingStatus);
 						}
 						mBoxMovingStatus = BoxMovingStatus.UP;
-						BoxMoveToCell ((GameObject)mBoxObiectList [(int)mStartCell.y, (int)mStartCell.x], (int)mStartCell.x, (int)mStartCell.y, 0.01f, 0, yAdd);
-						if ((int)mStartCell.y + 1 < iListY && mBoxObiectList [(int)mStartCell.y + 1, (int)mStartCell.x] != null) {	
-							BoxMoveToCell ((GameObject)mBoxObiectList [(int)mStartCell.y + 1, (int)mStartCell.x], (int)mStartCell.x, (int)mStartCell.y + 1, 0.01f, 0, -yAdd);
+						BoxMoveToCell ((GameObject)mBoxObjectList [(int)mStartCell.y, (int)mStartCell.x], (int)mStartCell.x, (int)mStartCell.y, 0.01f, 0, yAdd);
+						if ((int)mStartCell.y + 1 < iListY && mBoxObjectList [(int)mStartCell.y + 1, (int)mStartCell.x] != null) {	
+							BoxMoveToCell ((GameObject)mBoxObjectList [(int)mStartCell.y + 1, (int)mStartCell.x], (int)mStartCell.x, (int)mStartCell.y + 1, 0.01f, 0, -yAdd);
 						}
 					} else {
 						Debug.Log ("箱子开始向下移动！");
@@ -574,16 +574,16 @@ public class GameMain : MonoBehaviour {
 						}
 						mBoxMovingStatus = BoxMovingStatus.DOWN;
 						if ((int)(mStartCell.y) > 0) {
-							BoxMoveToCell ((GameObject)mBoxObiectList [(int)mStartCell.y, (int)mStartCell.x], (int)mStartCell.x, (int)mStartCell.y, 0.01f, 0, -yAdd);
-							if ((int)mStartCell.y - 1 >= 0 && mBoxObiectList [(int)mStartCell.y - 1, (int)mStartCell.x] != null) {	
-								BoxMoveToCell ((GameObject)mBoxObiectList [(int)mStartCell.y - 1, (int)mStartCell.x], (int)mStartCell.x, (int)mStartCell.y - 1, 0.01f, 0, yAdd);
+							BoxMoveToCell ((GameObject)mBoxObjectList [(int)mStartCell.y, (int)mStartCell.x], (int)mStartCell.x, (int)mStartCell.y, 0.01f, 0, -yAdd);
+							if ((int)mStartCell.y - 1 >= 0 && mBoxObjectList [(int)mStartCell.y - 1, (int)mStartCell.x] != null) {	
+								BoxMoveToCell ((GameObject)mBoxObjectList [(int)mStartCell.y - 1, (int)mStartCell.x], (int)mStartCell.x, (int)mStartCell.y - 1, 0.01f, 0, yAdd);
 							}
 						}
 					}
 				}
 			} else {
 				ReloadMoving (mBoxMovingStatus);
-				BoxMoveToCell ((GameObject)mBoxObiectList [(int)mStartCell.y, (int)mStartCell.x], (int)mStartCell.x, (int)mStartCell.y, 0.01f);
+				BoxMoveToCell ((GameObject)mBoxObjectList [(int)mStartCell.y, (int)mStartCell.x], (int)mStartCell.x, (int)mStartCell.y, 0.01f);
 			}
 		}
 	}
@@ -595,23 +595,23 @@ public class GameMain : MonoBehaviour {
 
 		switch (status) {
 		case BoxMovingStatus.UP:
-			if ((int)(mStartCell.y + 1) < iListY && mRoleList [(int)(mStartCell.y + 1), (int)(mStartCell.x)] != -1 && mBoxObiectList [(int)(mStartCell.y + 1), (int)(mStartCell.x)] != null) {	
-				BoxMoveToCell ((GameObject)mBoxObiectList [(int)(mStartCell.y + 1), (int)(mStartCell.x)], (int)(mStartCell.x), (int)(mStartCell.y+1), 0.0f);
+			if ((int)(mStartCell.y + 1) < iListY && mRoleList [(int)(mStartCell.y + 1), (int)(mStartCell.x)] != -1 && mBoxObjectList [(int)(mStartCell.y + 1), (int)(mStartCell.x)] != null) {	
+				BoxMoveToCell ((GameObject)mBoxObjectList [(int)(mStartCell.y + 1), (int)(mStartCell.x)], (int)(mStartCell.x), (int)(mStartCell.y+1), 0.0f);
 			}
 			break;
 		case BoxMovingStatus.DOWN:
-			if ((int)(mStartCell.y - 1) >= 0 && mRoleList [(int)(mStartCell.y - 1), (int)(mStartCell.x)] != -1 && mBoxObiectList [(int)(mStartCell.y - 1), (int)(mStartCell.x)] != null) {	
-				BoxMoveToCell ((GameObject)mBoxObiectList [(int)(mStartCell.y - 1), (int)(mStartCell.x)], (int)(mStartCell.x), (int)(mStartCell.y-1), 0.0f);
+			if ((int)(mStartCell.y - 1) >= 0 && mRoleList [(int)(mStartCell.y - 1), (int)(mStartCell.x)] != -1 && mBoxObjectList [(int)(mStartCell.y - 1), (int)(mStartCell.x)] != null) {	
+				BoxMoveToCell ((GameObject)mBoxObjectList [(int)(mStartCell.y - 1), (int)(mStartCell.x)], (int)(mStartCell.x), (int)(mStartCell.y-1), 0.0f);
 			}
 			break;
 		case BoxMovingStatus.LEFT:
-			if ((int)(mStartCell.x - 1) >= 0 && mRoleList [(int)(mStartCell.y), (int)(mStartCell.x-1)] != -1 && mBoxObiectList [(int)(mStartCell.y), (int)(mStartCell.x - 1)] != null) {	
-				BoxMoveToCell ((GameObject)mBoxObiectList [(int)(mStartCell.y), (int)(mStartCell.x - 1)], (int)(mStartCell.x-1), (int)(mStartCell.y), 0.0f);
+			if ((int)(mStartCell.x - 1) >= 0 && mRoleList [(int)(mStartCell.y), (int)(mStartCell.x-1)] != -1 && mBoxObjectList [(int)(mStartCell.y), (int)(mStartCell.x - 1)] != null) {	
+				BoxMoveToCell ((GameObject)mBoxObjectList [(int)(mStartCell.y), (int)(mStartCell.x - 1)], (int)(mStartCell.x-1), (int)(mStartCell.y), 0.0f);
 			}
 			break;
 		case BoxMovingStatus.RIGHT:
-			if ((int)(mStartCell.x + 1) < iListX && mRoleList [(int)(mStartCell.y), (int)(mStartCell.x + 1)] != -1 && mBoxObiectList [(int)(mStartCell.y), (int)(mStartCell.x + 1)] != null) {	
-				BoxMoveToCell ((GameObject)mBoxObiectList [(int)(mStartCell.y), (int)(mStartCell.x + 1)], (int)(mStartCell.x+1), (int)(mStartCell.y), 0.0f);
+			if ((int)(mStartCell.x + 1) < iListX && mRoleList [(int)(mStartCell.y), (int)(mStartCell.x + 1)] != -1 && mBoxObjectList [(int)(mStartCell.y), (int)(mStartCell.x + 1)] != null) {	
+				BoxMoveToCell ((GameObject)mBoxObjectList [(int)(mStartCell.y), (int)(mStartCell.x + 1)], (int)(mStartCell.x+1), (int)(mStartCell.y), 0.0f);
 			}
 			break;
 		}
@@ -644,7 +644,7 @@ public class GameMain : MonoBehaviour {
 		for (int rowNum=0; rowNum<iListY; rowNum++) {
 			for (int colNum=0; colNum<iListX; colNum++) {
 				list [rowNum, colNum] = -1;
-				mBoxObiectList[rowNum, colNum] = null;
+				mBoxObjectList[rowNum, colNum] = null;
 			}
 		}
 		int step = 0;
@@ -664,9 +664,9 @@ public class GameMain : MonoBehaviour {
 		for(int rowNum=0;rowNum<iListY;rowNum++) {
 			for(int colNum=0;colNum<iListX;colNum++) {
 				if(mRoleList[rowNum, colNum] != -1) {
-					mBoxObiectList[rowNum, colNum] = Instantiate(mRoleBox, new Vector3(-15 + colNum*5, -16 + rowNum*5, -3 - rowNum*0.001f - colNum*0.0001f), Quaternion.identity);
+					mBoxObjectList[rowNum, colNum] = Instantiate(mRoleBox, new Vector3(-15 + colNum*5, -16 + rowNum*5, -3 - rowNum*0.001f - colNum*0.0001f), Quaternion.identity);
 
-					((GameObject)mBoxObiectList[rowNum, colNum]).GetComponent<RoleBox>().SetRole((nLevelIndex + mRoleList[rowNum, colNum]) % 12);
+					((GameObject)mBoxObjectList[rowNum, colNum]).GetComponent<RoleBox>().SetRole((nLevelIndex + mRoleList[rowNum, colNum]) % 12);
 				}
 			}
 		}

@@ -74,7 +74,7 @@ public class HomeMain : MonoBehaviour {
 		if(this.btStart.GetComponent<tk2dButton>().Equals(source)) {
 			Debug.Log("点击开始游戏！");
 			LevelStaticData cLevelStatic = this.gameObject.AddComponent<LevelStaticData>();
-			int tempIndex = cLevelStatic.GetLavelIndex();
+			int tempIndex = cLevelStatic.GetLevelIndex();
 			int index = (tempIndex-1)/24 + 1;
 			MoveToLevelPage(index);
 		} else if(btCopyright.GetComponent<tk2dButton>().Equals(source)) {

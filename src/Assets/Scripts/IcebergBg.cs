@@ -114,8 +114,8 @@ public class IcebergBg : MonoBehaviour {
 		if(mBtForward.GetComponent<tk2dButton>().Equals(source)) {
 			if(isUnLock) {
 				LevelStaticData cLevelStatic2 = this.gameObject.AddComponent<LevelStaticData>();
-				int tempIndex2 = cLevelStatic2.GetLavelIndex();
-				cLevelStatic2.SetLavelIndex(tempIndex2+1);
+				int tempIndex2 = cLevelStatic2.GetLevelIndex();
+				cLevelStatic2.SetLevelIndex(tempIndex2+1);
 				Application.LoadLevelAsync("GamePage");
 			}
 		} else if(nBtMenu.GetComponent<tk2dButton>().Equals(source)) {
@@ -125,8 +125,8 @@ public class IcebergBg : MonoBehaviour {
 		} else if(mOoverFram.GetComponent<tk2dButton>().Equals(source)) {
 			if(isUnLock) {
 				LevelStaticData cLevelStatic2 = this.gameObject.AddComponent<LevelStaticData>();
-				int tempIndex2 = cLevelStatic2.GetLavelIndex();
-				cLevelStatic2.SetLavelIndex(tempIndex2+1);
+				int tempIndex2 = cLevelStatic2.GetLevelIndex();
+				cLevelStatic2.SetLevelIndex(tempIndex2+1);
 				Application.LoadLevelAsync("GamePage");
 			}
 		}

@@ -6,13 +6,13 @@ public class LevelData : MonoBehaviour {
 	public LevelData() {}
 	
 	///获取关卡的星星数
-	public int GetLavelStar(int index) {
+	public int GetLevelStar(int index) {
 		int sharedValue = PlayerPrefs.GetInt("star" + index,-1);
 		return sharedValue;
 	}
 	
 	///修改关卡的星星数
-	public void SetLavelStar(int index, int star) {
+	public void SetLevelStar(int index, int star) {
 		PlayerPrefs.SetInt("star" + index, star);
 	}
 	

@@ -20,10 +20,10 @@ public class LevelPage : MonoBehaviour {
 		
 		cLevelData = this.gameObject.AddComponent<LevelData>();
 		//获取星星
-		int starCount = cLevelData.GetLavelStar(iIndex);
+		int starCount = cLevelData.GetLevelStar(iIndex);
 		if(starCount == -1) {
 			if(iIndex == 1) {
-				cLevelData.SetLavelStar(iIndex,0);
+				cLevelData.SetLevelStar(iIndex,0);
 				mStarBg.GetComponent<tk2dSprite>().SetSprite("star_0");
 				mStarBg.GetComponent<tk2dButton>().buttonUpSprite = "star_0";
 				mStarBg.GetComponent<tk2dButton>().buttonDownSprite = "star_0";
@@ -48,11 +48,11 @@ public class LevelPage : MonoBehaviour {
 	void Update () {}
 	
 	private void OnButtonUpEvent(tk2dButton source) {
-		int starCount = cLevelData.GetLavelStar(iIndex);
+		int starCount = cLevelData.GetLevelStar(iIndex);
 		if(starCount != -1) {
 			//缓存此时要进去的关卡
 			LevelStaticData cLevelStatic = this.gameObject.AddComponent<LevelStaticData>();
-			cLevelStatic.SetLavelIndex(iIndex);
+			cLevelStatic.SetLevelIndex(iIndex);
 			Application.LoadLevelAsync("GamePage");
 		}
 	}

@@ -10,12 +10,12 @@ public class LevelStaticData : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {}
 	
-	public int GetLavelIndex(){
+	public int GetLevelIndex(){
 		int sharedValue = PlayerPrefs.GetInt("LavelIndex",0);
 		return sharedValue;
 	}
 	
-	public void SetLavelIndex(int index){
+	public void SetLevelIndex(int index){
 		PlayerPrefs.SetInt("LavelIndex",index);
 	}
 }

@@ -10,7 +10,7 @@ public class UserHelp : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		mCoverFram.ButtonUpEvent += OnButtonUpEvent;
-		int tempStage = this.gameObject.AddComponent<LevelStaticData>().GetLavelIndex();
+		int tempStage = this.gameObject.AddComponent<LevelStaticData>().GetLevelIndex();
 		mHelp.SetSprite("help_" + tempStage);
 	}
 	

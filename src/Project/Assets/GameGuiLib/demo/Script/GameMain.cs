@@ -105,7 +105,7 @@ public class GameMain : MonoBehaviour {
 	
 		//获取当前游戏关卡
 		cLevelStaticData = gameObject.AddComponent<LevelStaticData> ();
-		nLevelIndex = cLevelStaticData.GetLavelIndex ();
+		nLevelIndex = cLevelStaticData.GetLevelIndex ();
 
 
         //展示游戏帮助
@@ -693,11 +693,11 @@ public class GameMain : MonoBehaviour {
 
 		LevelData cLevelData = gameObject.AddComponent<LevelData>();
 
-		int iLavelStar = cLevelData.GetLavelStar(nLevelIndex);
-		int nextLavelStar = cLevelData.GetLavelStar (nLevelIndex + 1);
-		Debug.Log ("之前的星星数:" + iLavelStar);
+		int iLevelStar = cLevelData.GetLevelStar(nLevelIndex);
+		int nextLevelStar = cLevelData.GetLevelStar (nLevelIndex + 1);
+		Debug.Log ("之前的星星数:" + iLevelStar);
 
-		bool check = nextLavelStar >= 0 ? true : false;
+		bool check = nextLevelStar >= 0 ? true : false;
 
 		switch (mCheckGameOver) {
 		case 1:
@@ -710,18 +710,18 @@ public class GameMain : MonoBehaviour {
 			if(iStep <= iBestStep) {
 				cIcebergBg.Init(3, true, true);
 
-				cLevelData.SetLavelStar(nLevelIndex+1, nextLavelStar > 0 ? nextLavelStar : 0);
-				cLevelData.SetLavelStar(nLevelIndex, 3);
+				cLevelData.SetLevelStar(nLevelIndex+1, nextLevelStar > 0 ? nextLevelStar : 0);
+				cLevelData.SetLevelStar(nLevelIndex, 3);
 			} else if(iStep == (iBestStep+1)) {
 				cIcebergBg.Init(2, true, false || check);
 
-				if(iLavelStar <= 2) {
-					cLevelData.SetLavelStar(nLevelIndex, 2);
+				if(iLevelStar <= 2) {
+					cLevelData.SetLevelStar(nLevelIndex, 2);
 				}
 			} else {
 				cIcebergBg.Init(1, true, false || check);
-				if(iLavelStar <= 1) {
-					cLevelData.SetLavelStar(nLevelIndex, 1);
+				if(iLevelStar <= 1) {
+					cLevelData.SetLevelStar(nLevelIndex, 1);
 				}
 			}
 				

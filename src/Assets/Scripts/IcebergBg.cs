@@ -113,9 +113,9 @@ public class IcebergBg : MonoBehaviour {
 	private void OnButtonUpEvent(tk2dButton source) {
 		if(mBtForward.GetComponent<tk2dButton>().Equals(source)) {
 			if(isUnLock) {
-				LevelStaticData cLevelStatic2 = this.gameObject.AddComponent<LevelStaticData>();
-				int tempIndex2 = cLevelStatic2.GetLevelIndex();
-				cLevelStatic2.SetLevelIndex(tempIndex2+1);
+				LevelStaticData cLevelStatic = this.gameObject.AddComponent<LevelStaticData>();
+				int tempIndex = cLevelStatic.GetLevelIndex();
+				cLevelStatic.SetLevelIndex(tempIndex+1);
 				Application.LoadLevelAsync("GamePage");
 			}
 		} else if(nBtMenu.GetComponent<tk2dButton>().Equals(source)) {
@@ -124,9 +124,9 @@ public class IcebergBg : MonoBehaviour {
 			Application.LoadLevelAsync("GamePage");
 		} else if(mOoverFram.GetComponent<tk2dButton>().Equals(source)) {
 			if(isUnLock) {
-				LevelStaticData cLevelStatic2 = this.gameObject.AddComponent<LevelStaticData>();
-				int tempIndex2 = cLevelStatic2.GetLevelIndex();
-				cLevelStatic2.SetLevelIndex(tempIndex2+1);
+				LevelStaticData cLevelStatic = this.gameObject.AddComponent<LevelStaticData>();
+				int tempIndex = cLevelStatic.GetLevelIndex();
+				cLevelStatic.SetLevelIndex(tempIndex+1);
 				Application.LoadLevelAsync("GamePage");
 			}
 		}

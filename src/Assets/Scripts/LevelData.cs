@@ -7,8 +7,7 @@ public class LevelData : MonoBehaviour {
 	
 	///获取关卡的星星数
 	public int GetLevelStar(int index) {
-		int sharedValue = PlayerPrefs.GetInt("star" + index,-1);
-		return sharedValue;
+		return PlayerPrefs.GetInt("star" + index,-1);
 	}
 	
 	///修改关卡的星星数

@@ -11,8 +11,7 @@ public class LevelStaticData : MonoBehaviour {
 	void Update () {}
 	
 	public int GetLevelIndex(){
-		int sharedValue = PlayerPrefs.GetInt("LavelIndex",0);
-		return sharedValue;
+		return PlayerPrefs.GetInt("LavelIndex",0);
 	}
 	
 	public void SetLevelIndex(int index){

@@ -238,13 +238,13 @@ public class GameMain : MonoBehaviour {
 				switch(checkResult) {
 				case 1:
 					mGameStatus = GameStatus.GAME_OVER;
-					mCheckGameOver = (int)checkResult;
-					InvokeRepeating("GameOver", (float)1.1, 0f);
+					mCheckGameOver = checkResult;
+					InvokeRepeating("GameOver", 1.1f, 0f);
 					break;
 				case 2:
 					mGameStatus = GameStatus.GAME_OVER;
-					mCheckGameOver = (int)checkResult;
-					InvokeRepeating("GameOver", (float)1.1, 0f);
+					mCheckGameOver = checkResult;
+					InvokeRepeating("GameOver", 1.1f, 0f);
 					break;
 				case 3:
 					mGameStatus = GameStatus.WAIT;
@@ -697,7 +697,7 @@ public class GameMain : MonoBehaviour {
 		int nextLevelStar = cLevelData.GetLevelStar (nLevelIndex + 1);
 		Debug.Log ("之前的星星数:" + iLevelStar);
 
-		bool check = nextLevelStar >= 0 ? true : false;
+		bool check = nextLevelStar >= 0;
 
 		switch (mCheckGameOver) {
 		case 1:
@@ -713,13 +713,13 @@ public class GameMain : MonoBehaviour {
 				cLevelData.SetLevelStar(nLevelIndex+1, nextLevelStar > 0 ? nextLevelStar : 0);
 				cLevelData.SetLevelStar(nLevelIndex, 3);
 			} else if(iStep == (iBestStep+1)) {
-				cIcebergBg.Init(2, true, false || check);
+				cIcebergBg.Init(2, true, check);
 
 				if(iLevelStar <= 2) {
 					cLevelData.SetLevelStar(nLevelIndex, 2);
 				}
 			} else {
-				cIcebergBg.Init(1, true, false || check);
+				cIcebergBg.Init(1, true, check);
 				if(iLevelStar <= 1) {
 					cLevelData.SetLevelStar(nLevelIndex, 1);
 				}

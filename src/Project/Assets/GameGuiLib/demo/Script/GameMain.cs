@@ -388,8 +388,6 @@ public class GameMain : MonoBehaviour {
 
 				// 横向移动
 				if (Mathf.Abs (point.x - mStartPoint.x) - Mathf.Abs (point.y - mStartPoint.y) > 0) {
-					float xAdd = Mathf.Abs (point.x - mStartPoint.x);
-					xAdd = xAdd > 5 ? 5 : xAdd;
 					if (point.x > mStartPoint.x) {
 						Debug.Log ("箱子开始向右移动！");
 
@@ -451,8 +449,6 @@ public class GameMain : MonoBehaviour {
 
 				} else {
 
-					float yAdd = Mathf.Abs (point.y - mStartPoint.y);
-					yAdd = yAdd > 5 ? 5 : yAdd;
 					if (point.y > mStartPoint.y) {
 						Debug.Log ("箱子开始向上移动！");
 
